@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Floating pop-up that faces the player, drifts upward and removes itself after 0.7 seconds.
+/// </summary>
+public class HeadShot : MonoBehaviour {
+
+    GameObject plyer;
+    public int speed;
+	// Use this for initialization
+	void Start () {
+        plyer = GameObject.FindGameObjectWithTag("Player");
+        Destroy(this.gameObject, 0.7f);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // The player may be absent or destroyed, so facing is skipped rather than throwing.
+        if (plyer != null)
+        {
+            this.transform.LookAt(plyer.transform);
+        }
+        this.transform.Translate(Vector3.up * Time.deltaTime * speed);
+    }
+}

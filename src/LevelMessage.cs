@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent carrier that tells the menu scene a level was just completed.
+/// </summary>
+public class LevelMessage : MonoBehaviour {
+
+    public bool IsCompelet = false;
+    public static LevelMessage _insance;
+
+    private void Awake()
+    {
+        // Keeps the first instance across scene loads and destroys duplicates created when the
+        // menu scene reloads.
+        if (_insance == null)
+        {
+            _insance = this;
+        }
+        else {
+
+            Destroy(this.gameObject);
+        }
+        // Also reached for a duplicate; Destroy is deferred until the end of the frame.
+        DontDestroyOnLoad(this);
+    }
+}
