@@ -402,6 +402,11 @@ public class MainMenuManager : MonoBehaviour
 
     public void ShowRewardedVideo()
     {
+        ADManager._instance.androidToast("观看完整的视频获得奖励");
+        ADManager._instance.showVideo(delegate
+        {
+            buyVideobuyReward();
+        }, null);
     }
 
 }
