@@ -22,10 +22,12 @@ public static class Host
         Step();
     }
 
-    // One frame of 1/40 s, the level's frame rate.
+    // The level's frame rate; every frame is 1/FrameRate s long.
+    const int FrameRate = 40;
+
     static void Step()
     {
-        Engine.Frame(1f / 40);
+        Engine.Frame(1f / FrameRate);
     }
 
     /// <summary>
@@ -42,7 +44,7 @@ public static class Host
             {
                 if (words[0] == "wait")
                 {
-                    for (int i = Mathf.RoundToInt(float.Parse(words[1], CultureInfo.InvariantCulture) * 40); i > 0 && !Application.hasQuit; i--)
+                    for (int i = Mathf.RoundToInt(float.Parse(words[1], CultureInfo.InvariantCulture) * FrameRate); i > 0 && !Application.hasQuit; i--)
                         Step();
                 }
                 else if (words[0] == "key")

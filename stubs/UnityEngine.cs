@@ -261,20 +261,24 @@ namespace UnityEngine
         static Dictionary<string, string> values;
         static string loaded;
 
-        static string Get(string key)
+        // The file's values, read again when the path changes.
+        static Dictionary<string, string> Values()
         {
             if (loaded != path)
             {
                 loaded = path;
                 values = File.Exists(path) ? File.ReadAllLines(path).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
             }
+            return values;
+        }
+        static string Get(string key)
+        {
             string value;
-            return values.TryGetValue(key, out value) ? value : "";
+            return Values().TryGetValue(key, out value) ? value : "";
         }
         static void Set(string key, object value)
         {
-            Get(key);
-            values[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
+            Values()[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
             File.WriteAllLines(path, values.Select(p => p.Key + "\t" + p.Value));
         }
         public static int GetInt(string key) { int value; int.TryParse(Get(key), out value); return value; }
