@@ -12,12 +12,11 @@ public class CollisionDetection : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Every trigger entry counts as a survival kill when that manager exists, whatever entered the
-    /// trigger.
+    /// An enemy's entry counts as a survival kill when that manager exists.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (SurvivalModeManager.m_instance) {
+        if (SurvivalModeManager.m_instance && other.transform.root.GetComponent<CharacterDamage>() != null) {
             SurvivalModeManager.m_instance.EnemyKilled();
         }
         // Only objects whose root carries CharacterDamage are destroyed, and their whole hierarchy

@@ -99,12 +99,10 @@ public class LevelManager : MonoBehaviour
     {
         
         // Countdown in scaled seconds; it freezes while timeScale is 0 and fails the level once it
-        // rounds to 0, e.g. at 0.4 remaining.
+        // rounds to 0, e.g. at 0.4 remaining, unless paused or an end panel is already up.
         TimeScale -= Time.deltaTime;
         TimeText.text = Mathf.RoundToInt((TimeScale)) + "";
-        // Still true on later frames, so LevelFailedFun keeps being called each frame once the
-        // countdown ends.
-        if (Mathf.RoundToInt((TimeScale)) == 0)
+        if (Mathf.RoundToInt((TimeScale)) == 0 && !StarTimescr)
         {
             LevelFailedFun();
         }
@@ -153,8 +151,8 @@ public class LevelManager : MonoBehaviour
             SoundPlay2();
 
         }
-        // Escape is the Android back button; it toggles pause.
-        if (Input.GetKeyUp(KeyCode.Escape))
+        // Escape is the Android back button; it toggles pause, but not on the death or end panels.
+        if (Input.GetKeyUp(KeyCode.Escape) && !IsDie && (Paused || !StarTimescr))
         {
             PausedBtnFun();
         }

@@ -176,7 +176,7 @@ public class MainMenuManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Both branches of the last check go to panel 0, so any earlier panel change is overridden;
+    /// The weapon and mission panels go back to mode selection; the others go to panel 0, where
     /// only the Bars image state differs.
     /// </summary>
     public void BackBtnFun()
@@ -184,12 +184,12 @@ public class MainMenuManager : MonoBehaviour
         if (m_currentPanel == 0) {
             QuitPanel.SetActive(true);
         }
-        if (m_currentPanel != 2 && m_currentPanel != 0)
+        if (m_currentPanel != 2 && m_currentPanel != 0 && m_currentPanel != 4)
         {
             ModeBtnFun();
             Bars.GetComponent<Image>().enabled = true;
         }
-        if (m_currentPanel == 4)
+        else if (m_currentPanel == 4)
         {
             ChangeToSpecific(0);
         }

@@ -114,6 +114,8 @@ public class GameTests
             Assert.Equal(panels[i] == 2 || panels[i] == 3, Shown("NextBtn"));
         }
         Play("MainMenuManager.BackBtnFun");
+        Assert.Equal(new[] { 2 }, ShownOf("Panels", 5));
+        Play("MainMenuManager.BackBtnFun");
         Assert.Equal(new[] { 0 }, ShownOf("Panels", 5));
         Assert.False(Shown("QuitPanel"));
         Play("MainMenuManager.BackBtnFun");
@@ -320,7 +322,7 @@ public class GameTests
     {
         PlayerPrefs.SetInt("TotalCash", 50);
         StartMission();
-        Play("LevelManager.EnemyKilled", "LevelManager.EnemyKilled", "wait 3.5");
+        Play("LevelManager.TimeScale 8", "LevelManager.EnemyKilled", "LevelManager.EnemyKilled", "wait 3.5");
         Assert.False(Shown("LevelPanels2"));
         Play("LevelManager.LevelObjectiveisCompleted", "wait 2.8");
         Assert.False(Shown("LevelPanels2"));
@@ -329,8 +331,9 @@ public class GameTests
         Assert.Equal(2, PlayerPrefs.GetInt("LevelUnlocked"));
         Assert.Equal("250", Text("TotalCash"));
         string time = Text("TotalTime");
-        Play("wait 2");
+        Play("key Escape", "key Escape", "wait 2");
         Assert.Equal(time, Text("TotalTime"));
+        Assert.Equal(new[] { 2, 4 }, ShownOf("LevelPanels", 7));
 
         PlayerPrefs.SetInt("LevelUnlocked", 5);
         Play("LevelManager.ReloadBtnFun", "LevelManager.LevelObjectiveisCompleted", "LevelManager.EnemyKilled", "LevelManager.EnemyKilled", "wait 3.1");
@@ -342,7 +345,7 @@ public class GameTests
     public void DeathStopsTimeWithNoAdUntilRevived()
     {
         StartMission();
-        Play("Player.hitPoints 0", "LevelManager.PlayerDiedFun");
+        Play("Player.hitPoints 0", "LevelManager.PlayerDiedFun", "key Escape", "key Escape");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Shown("RevivePanel"));
         Assert.False(Shown("LevelPanels6"));
@@ -426,7 +429,7 @@ public class GameTests
     }
 
     [Fact]
-    public void SurvivalTriggerCountsEverythingAndDestroysEnemies()
+    public void SurvivalTriggerCountsAndDestroysEnemiesOnly()
     {
         StartSurvival();
         Play("Trigger.OnTriggerEnter Enemy1Head");
@@ -436,7 +439,7 @@ public class GameTests
         Assert.Equal("1", Text("Killed"));
         Play("Trigger.OnTriggerEnter Crate");
         Assert.True(Exists("Crate"));
-        Assert.Equal("2", Text("Killed"));
+        Assert.Equal("1", Text("Killed"));
     }
 
     [Fact]
