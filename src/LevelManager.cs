@@ -101,8 +101,8 @@ public class LevelManager : MonoBehaviour
         // Countdown in scaled seconds; it freezes while timeScale is 0 and fails the level once it
         // rounds to 0, e.g. at 0.4 remaining, unless paused or an end panel is already up.
         TimeScale -= Time.deltaTime;
-        TimeText.text = Mathf.RoundToInt((TimeScale)) + "";
-        if (Mathf.RoundToInt((TimeScale)) == 0 && !StarTimescr)
+        TimeText.text = Mathf.RoundToInt(TimeScale) + "";
+        if (Mathf.RoundToInt(TimeScale) == 0 && !StarTimescr)
         {
             LevelFailedFun();
         }
