@@ -5,20 +5,20 @@ using UnityEngine;
 /// </summary>
 public class HeadShot : MonoBehaviour {
 
-    GameObject plyer;
+    GameObject player;
     public int speed;
 	// Use this for initialization
 	void Start () {
-        plyer = GameObject.FindGameObjectWithTag("Player");
+        player = GameObject.FindGameObjectWithTag("Player");
         Destroy(this.gameObject, 0.7f);
 	}
 	
 	// Update is called once per frame
 	void Update () {
         // The player may be absent or destroyed, so facing is skipped rather than throwing.
-        if (plyer != null)
+        if (player != null)
         {
-            this.transform.LookAt(plyer.transform);
+            this.transform.LookAt(player.transform);
         }
         this.transform.Translate(Vector3.up * Time.deltaTime * speed);
     }
