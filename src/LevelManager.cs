@@ -307,7 +307,7 @@ public class LevelManager : MonoBehaviour
         // Advances the stored level and flags completion on the persistent LevelMessage so the
         // menu reopens at mode selection.
         PlayerPrefs.SetInt("SelectedLevel", PlayerPrefs.GetInt("SelectedLevel") + 1);
-        LevelMessage._insance.IsCompelet = true;
+        LevelMessage._instance.IsCompelet = true;
         SceneManager.LoadScene(0);
     }
     public void ReloadBtnFun()

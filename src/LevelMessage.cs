@@ -6,15 +6,15 @@ using UnityEngine;
 public class LevelMessage : MonoBehaviour {
 
     public bool IsCompelet = false;
-    public static LevelMessage _insance;
+    public static LevelMessage _instance;
 
     private void Awake()
     {
         // Keeps the first instance across scene loads and destroys duplicates created when the
         // menu scene reloads.
-        if (_insance == null)
+        if (_instance == null)
         {
-            _insance = this;
+            _instance = this;
         }
         else {
 

@@ -59,13 +59,13 @@ public class MainMenuManager : MonoBehaviour
 
         MissionSelect = -1;
         GunChoosed = -1;
-        print(LevelMessage._insance.IsCompelet);
+        print(LevelMessage._instance.IsCompelet);
         // Returning from a completed level skips straight to mode selection; the flag is cleared
         // so this happens once.
-        if (LevelMessage._insance.IsCompelet)
+        if (LevelMessage._instance.IsCompelet)
         {
             Invoke("MainPlayFun", 0);
-            LevelMessage._insance.IsCompelet = false;
+            LevelMessage._instance.IsCompelet = false;
 
         }
     }
